@@ -195,7 +195,9 @@ public static class Host
         sound.gameObject.AddComponent<AudioSource>();
         sound.cheerSound = new AudioClip { name = "cheer" };
         sound.batUpgrade = new AudioClip { name = "batUpgrade" };
-        Add<Animator>("Fade", canvas).gameObject.AddComponent<Fading>();
+        Animator fade = Add<Animator>("Fade", canvas);
+        fade.enabled = false;
+        fade.gameObject.AddComponent<Fading>();
 
         //Services, and the store's catalog as its console holds it
         GameObject services = Make("Services");

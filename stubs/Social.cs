@@ -23,11 +23,8 @@ namespace UnityEngine
         public static void LoadScores(string board, Action<IScore[]> callback) =>
             callback(boards.GetValueOrDefault(board, new List<long>()).Select(s => (IScore)new Score { value = s }).ToArray());
 
-        public static void ShowLeaderboardUI()
-        {
-            foreach (var board in boards)
-                Console.WriteLine("Leaderboard " + board.Key + ": " + string.Join(", ", board.Value));
-        }
+        public static void ShowLeaderboardUI() =>
+            Console.WriteLine("Leaderboards: " + string.Join("; ", boards.Select(b => b.Key + " " + string.Join(", ", b.Value))));
     }
 }
 
