@@ -131,8 +131,6 @@ public static class Host
         gc.toastMsgPanelAnim = Add<Animator>("ToastPanel", canvas);
         Label("Toast", gc.toastMsgPanelAnim.transform);
         gc.totalCoinsImgAnim = Add<Animator>("TotalCoinsImg", canvas);
-        gc.totalCoinsStoreImgAnim = Add<Animator>("StoreCoinsImg", canvas);
-        gc.totalCoinsShopImgAnim = Add<Animator>("ShopCoinsImg", canvas);
         gc.lifeFill = Add<Image>("LifeFill", canvas);
         gc.lifeCount = Label("Lives", canvas, "0/3");
         gc.bestDistance = Label("BestDistance", canvas);

@@ -18,7 +18,7 @@ namespace UnityEngine
         public static bool operator ==(Object a, Object b) => Gone(a) ? Gone(b) : ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static void Destroy(Object obj, float t = 0f) => PlayerLoop.destroys.Add((obj, Time.time + t));
+        public static void Destroy(Object obj, float t) => PlayerLoop.destroys.Add((obj, Time.time + t));
 
         internal virtual void Kill() => destroyed = true;
 
